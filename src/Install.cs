@@ -1,0 +1,23 @@
+using GeniePlugin.Partners;
+namespace GeniePlugin
+{
+    class Install
+    {
+        internal void doFirstRun()
+        {
+            try
+            {
+                doFirstRunTotal();
+            }
+            catch
+            {
+            }
+        }
+
+        private void doFirstRunTotal()
+        {
+            new TotalPartner().SetupDeps();
+        }
+
+    }
+}

@@ -1,0 +1,22 @@
+namespace GeniePlugin.Partners
+{
+    class ClickFormsPartner : MISMOBase
+    {
+
+        public override string CompFile
+        {
+            get
+            {
+                return CompsLocator.ClickForms;
+            }
+        }
+
+        public override string Name
+        {
+            get
+            {
+                return "ClickForms";
+            }
+        }
+    }
+}
