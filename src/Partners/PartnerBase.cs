@@ -185,7 +185,7 @@ namespace GeniePlugin.Partners
             if (m.Success)
             {
                 sessionString = m.Groups[1].Value.Split('?')[1];
-                Process.Start(m.Groups[1].Value);
+                Process.Start("explorer.exe", m.Groups[1].Value);
                 return m.Groups[1].Value.Split(new string[] { "resto=" }, StringSplitOptions.None)[1];
             }
             else

@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Text;
+using GeniePlugin;
+using GeniePlugin.Partners;
+using Xunit;
+
+namespace OBREVO.Tests
+{
+    [Collection("OBREVO")]
+    public class AciImportTests
+    {
+        private readonly ObrevoFixture obrevo;
+
+        public AciImportTests(ObrevoFixture obrevo)
+        {
+            this.obrevo = obrevo;
+        }
+
+        /// <summary>
+        /// A home with the MISMO Source.xml of 12 Oak Lane and the ACI comps; returns the source's path.
+        /// </summary>
+        public static string NewSource(string home)
+        {
+            var comps = Path.Combine(home, "Program Files (x86)/ACI32/Databases/ACI Research");
+            Directory.CreateDirectory(comps);
+            File.WriteAllText(Path.Combine(comps, "comps.db"), "comps");
+            var source = Path.Combine(home, "Source.xml");
+            File.WriteAllText(source, "<VALUATION_RESPONSE><PROPERTY _StreetAddress=\"12 Oak Lane\"/></VALUATION_RESPONSE>");
+            return source;
+        }
+
+        public static string ReportFolder(string home, string name)
+        {
+            return Path.Combine(home, "ElmeTor", DateTime.Now.Year.ToString(), name);
+        }
+
+        [Fact]
+        public void AciImportFilesCopiesAndCallsBack()
+        {
+            var home = ObrevoFixture.NewHome();
+            var token = Guid.NewGuid().ToString("N");
+            var destination = Path.Combine(home, "dest");
+            obrevo.Run(home, "-v", "aci", "-s", NewSource(home), "-t", token, "-d", destination,
+                "-c", "touch " + Path.Combine(home, "called"), "-n");
+
+            var source = File.ReadAllText(Path.Combine(home, "Source.xml"));
+            Assert.Equal(source, File.ReadAllText(Path.Combine(ReportFolder(home, "12 Oak Lane"), "Source.xml")));
+            Assert.Equal(source, File.ReadAllText(Path.Combine(destination, "Source.xml")));
+            Assert.True(File.Exists(Path.Combine(home, "called")));
+            var session = obrevo.Session(token);
+            Assert.Equal(source, File.ReadAllText(Path.Combine(session, "upload/Source.xml")));
+            Assert.True(File.Exists(Path.Combine(session, "comps.zip")));
+            var log = ObrevoFixture.Log(home);
+            Assert.Contains("-t ****", log);
+            Assert.DoesNotContain(token, log);
+        }
+
+        [Fact]
+        public void FurtherImportsGoToNumberedFoldersAndACopyErrorIsOnlyLogged()
+        {
+            var home = ObrevoFixture.NewHome();
+            var source = NewSource(home);
+            var destination = Path.Combine(home, "dest");
+            for (int i = 0; i < 3; i++)
+            {
+                obrevo.Run(home, "-v", "aci", "-s", source, "-d", destination, "-c", "touch " + Path.Combine(home, "called" + i), "-n");
+            }
+
+            Assert.True(File.Exists(Path.Combine(ReportFolder(home, "12 Oak Lane-1"), "Source.xml")));
+            Assert.True(File.Exists(Path.Combine(ReportFolder(home, "12 Oak Lane-2"), "Source.xml")));
+            Assert.Contains("already exists", ObrevoFixture.Log(home));
+            Assert.True(File.Exists(Path.Combine(home, "called2")));
+        }
+
+        [Fact]
+        public void HubAnswerWithoutRedirectIsInvalid()
+        {
+            var partner = new ACIPartner(new CmdOpt());
+            var e = Assert.Throws<Exception>(() => partner.launchGenie(Encoding.Default.GetBytes("<html>Server Error</html>")));
+            Assert.Contains("Invalid Response", e.Message);
+        }
+    }
+}
