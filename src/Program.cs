@@ -79,6 +79,11 @@ namespace GeniePlugin
                                 partner = new ACIPartner(opts);
                                 Log("Launching ACI Import");
                             }
+                            else if (opts.Vendor.ToLower() == "clickforms")
+                            {
+                                partner = new ClickFormsPartner(opts);
+                                Log("Launching ClickForms Import");
+                            }
                             else if (opts.Vendor.ToLower() == "generic")
                             {
                                 if (Settings.Default.SoftwarePref == "NotSet")
@@ -95,7 +100,7 @@ namespace GeniePlugin
 
                                 if (Settings.Default.SoftwarePref != "a la mode")
                                 {
-                                    partner = new GenericMISMOPartner();
+                                    partner = new GenericMISMOPartner() { opts = opts };
                                     Log("Launching generic genie");
                                 }
                                 else

@@ -2,6 +2,10 @@ namespace GeniePlugin.Partners
 {
     class ClickFormsPartner : MISMOBase
     {
+        public ClickFormsPartner(CmdOpt opts)
+        {
+            this.opts = opts;
+        }
 
         public override string CompFile
         {

@@ -18,21 +18,14 @@ namespace OBREVO.Tests
         }
 
         /// <summary>
-        /// A home with the MISMO Source.xml of 12 Oak Lane and the ACI comps; returns the source's path.
+        /// A home with the ACI comps and a Source.xml; returns the source's path.
         /// </summary>
-        public static string NewSource(string home)
+        private static string NewSource(string home)
         {
             var comps = Path.Combine(home, "Program Files (x86)/ACI32/Databases/ACI Research");
             Directory.CreateDirectory(comps);
             File.WriteAllText(Path.Combine(comps, "comps.db"), "comps");
-            var source = Path.Combine(home, "Source.xml");
-            File.WriteAllText(source, "<VALUATION_RESPONSE><PROPERTY _StreetAddress=\"12 Oak Lane\"/></VALUATION_RESPONSE>");
-            return source;
-        }
-
-        public static string ReportFolder(string home, string name)
-        {
-            return Path.Combine(home, "ElmeTor", DateTime.Now.Year.ToString(), name);
+            return ObrevoFixture.NewSource(home);
         }
 
         [Fact]
@@ -45,7 +38,7 @@ namespace OBREVO.Tests
                 "-c", "touch " + Path.Combine(home, "called"), "-n");
 
             var source = File.ReadAllText(Path.Combine(home, "Source.xml"));
-            Assert.Equal(source, File.ReadAllText(Path.Combine(ReportFolder(home, "12 Oak Lane"), "Source.xml")));
+            Assert.Equal(source, File.ReadAllText(Path.Combine(ObrevoFixture.ReportFolder(home, "12 Oak Lane"), "Source.xml")));
             Assert.Equal(source, File.ReadAllText(Path.Combine(destination, "Source.xml")));
             Assert.True(File.Exists(Path.Combine(home, "called")));
             var session = obrevo.Session(token);
@@ -67,8 +60,8 @@ namespace OBREVO.Tests
                 obrevo.Run(home, "-v", "aci", "-s", source, "-d", destination, "-c", "touch " + Path.Combine(home, "called" + i), "-n");
             }
 
-            Assert.True(File.Exists(Path.Combine(ReportFolder(home, "12 Oak Lane-1"), "Source.xml")));
-            Assert.True(File.Exists(Path.Combine(ReportFolder(home, "12 Oak Lane-2"), "Source.xml")));
+            Assert.True(File.Exists(Path.Combine(ObrevoFixture.ReportFolder(home, "12 Oak Lane-1"), "Source.xml")));
+            Assert.True(File.Exists(Path.Combine(ObrevoFixture.ReportFolder(home, "12 Oak Lane-2"), "Source.xml")));
             Assert.Contains("already exists", ObrevoFixture.Log(home));
             Assert.True(File.Exists(Path.Combine(home, "called2")));
         }
