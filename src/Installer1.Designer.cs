@@ -26,7 +26,7 @@ namespace GeniePlugin
         {
             base.Commit(savedState);
             Directory.SetCurrentDirectory(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
-            Process.Start(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\OBREVO.exe firstrun");
+            Process.Start(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "OBREVO.exe"));
 
         }
 

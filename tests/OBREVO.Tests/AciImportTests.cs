@@ -41,7 +41,7 @@ namespace OBREVO.Tests
             Assert.Equal(source, File.ReadAllText(Path.Combine(ObrevoFixture.ReportFolder(home, "12 Oak Lane"), "Source.xml")));
             Assert.Equal(source, File.ReadAllText(Path.Combine(destination, "Source.xml")));
             Assert.True(File.Exists(Path.Combine(home, "called")));
-            var session = obrevo.Session(token);
+            var session = obrevo.Session("token", token);
             Assert.Equal(source, File.ReadAllText(Path.Combine(session, "upload/Source.xml")));
             Assert.True(File.Exists(Path.Combine(session, "comps.zip")));
             var log = ObrevoFixture.Log(home);

@@ -34,7 +34,7 @@ namespace OBREVO.Tests
             obrevo.Run(home, "-v", "clickforms", "-s", ObrevoFixture.NewSource(home), "-t", token, "-n");
 
             Assert.True(File.Exists(Path.Combine(ObrevoFixture.ReportFolder(home, "12 Oak Lane"), "Source.xml")));
-            Assert.True(File.Exists(Path.Combine(obrevo.Session(token), "comps.zip")));
+            Assert.True(File.Exists(Path.Combine(obrevo.Session("token", token), "comps.zip")));
         }
 
         [Fact]
