@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Threading;
+using System.Linq;
 using Xunit;
 
 namespace OBREVO.Tests
@@ -54,11 +54,7 @@ namespace OBREVO.Tests
                 Assert.True(installer.WaitForExit(60000));
             }
 
-            var log = Path.Combine(home, ".local/share/ElmeTor/log.txt");
-            for (int i = 0; i < 300 && !(File.Exists(log) && File.ReadAllText(log).Contains("doing first run")); i++)
-            {
-                Thread.Sleep(100);
-            }
+            ObrevoFixture.WaitFor(Path.Combine(home, ".local/share/ElmeTor/log.txt"), lines => lines.Any(l => l.EndsWith("doing first run")));
             Assert.Contains("doing first run", ObrevoFixture.Log(home));
             Assert.True(File.Exists(Path.Combine(home, ".local/share/Programs/ElmeTor Cloud/placeholder.txt")));
         }
