@@ -17,21 +17,26 @@ namespace GeniePlugin
         {
 
 
-            ZipInputStream s = new ZipInputStream(zipStream);
-
-            ZipEntry theEntry;
-            while ((theEntry = s.GetNextEntry()) != null)
+            using (ZipInputStream s = new ZipInputStream(zipStream))
             {
-                string entryName = theEntry.Name;
-                byte[] buffer = new byte[4096];
-
-                string path = Path.Combine(outFolder, entryName);
-                string parentPath = Path.GetDirectoryName(path);
-                if (parentPath.Length > 0) Directory.CreateDirectory(parentPath);
-
-                using (FileStream streamWriter = File.Create(path))
+                string root = Path.GetFullPath(outFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                ZipEntry theEntry;
+                while ((theEntry = s.GetNextEntry()) != null)
                 {
-                    StreamUtils.Copy(s, streamWriter, buffer);
+                    string entryName = theEntry.Name;
+                    byte[] buffer = new byte[4096];
+
+                    string path = Path.GetFullPath(Path.Combine(outFolder, entryName));
+                    if (!path.StartsWith(root, StringComparison.Ordinal))
+                        throw new IOException("Report entry outside the report folder: " + entryName);
+                    string parentPath = Path.GetDirectoryName(path);
+                    if (parentPath.Length > 0) Directory.CreateDirectory(parentPath);
+                    if (theEntry.IsDirectory) continue;
+
+                    using (FileStream streamWriter = File.Create(path))
+                    {
+                        StreamUtils.Copy(s, streamWriter, buffer);
+                    }
                 }
             }
         }
@@ -70,38 +75,39 @@ namespace GeniePlugin
         {
             string[] filenames = Directory.GetFiles(inDir);
             Crc32 crc = new Crc32();
-            ZipOutputStream s = new ZipOutputStream(File.Create(outFile));
-
-
-            foreach (string file in filenames)
+            using (ZipOutputStream s = new ZipOutputStream(File.Create(outFile)))
             {
-                FileStream fs = File.OpenRead(file);
-                byte[] buffer = new byte[fs.Length];
-                fs.Read(buffer, 0, buffer.Length);
-                ZipEntry entry = new ZipEntry(Path.GetFileName(file));
+                foreach (string file in filenames)
+                {
+                    using (FileStream fs = File.OpenRead(file))
+                    {
+                        byte[] buffer = new byte[fs.Length];
+                        fs.Read(buffer, 0, buffer.Length);
+                        ZipEntry entry = new ZipEntry(Path.GetFileName(file));
 
-                entry.DateTime = DateTime.Now;
-                entry.IsCrypted = false;
-    
-                
-                entry.Size = fs.Length;
+                        entry.DateTime = DateTime.Now;
+                        entry.IsCrypted = false;
 
 
-                fs.Close();
+                        entry.Size = fs.Length;
 
-                crc.Reset();
-                crc.Update(buffer);
 
-                entry.Crc = crc.Value;
-                s.PutNextEntry(entry);
+                        fs.Close();
 
-                s.Write(buffer, 0, buffer.Length);
+                        crc.Reset();
+                        crc.Update(buffer);
 
+                        entry.Crc = crc.Value;
+                        s.PutNextEntry(entry);
+
+                        s.Write(buffer, 0, buffer.Length);
+                    }
+                }
+                s.Finish();
+                s.Close();
             }
-            s.Finish();
-            s.Close();
 
-            
+
 
         }
 

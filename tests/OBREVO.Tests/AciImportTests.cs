@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using GeniePlugin;
 using GeniePlugin.Partners;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 namespace OBREVO.Tests
@@ -72,6 +73,31 @@ namespace OBREVO.Tests
             var partner = new ACIPartner(new CmdOpt());
             var e = Assert.Throws<Exception>(() => partner.launchGenie(Encoding.Default.GetBytes("<html>Server Error</html>")));
             Assert.Contains("Invalid Response", e.Message);
+        }
+
+        private static MemoryStream Zip(params string[] names)
+        {
+            var zip = new MemoryStream();
+            using (var s = new ZipOutputStream(zip) { IsStreamOwner = false })
+                foreach (var name in names) s.PutNextEntry(new ZipEntry(name));
+            zip.Position = 0;
+            return zip;
+        }
+
+        [Fact]
+        public void ReportFoldersUnpack()
+        {
+            var report = Path.Combine(ObrevoFixture.NewHome(), "report");
+            Compression.InflateReport(Zip("pages/", "pages/report.pdf"), report);
+            Assert.True(File.Exists(Path.Combine(report, "pages/report.pdf")));
+        }
+
+        [Fact]
+        public void ReportEntryOutsideTheReportFolderIsRefused()
+        {
+            var home = ObrevoFixture.NewHome();
+            Assert.Throws<IOException>(() => Compression.InflateReport(Zip("../outside.txt"), Path.Combine(home, "report")));
+            Assert.False(File.Exists(Path.Combine(home, "outside.txt")));
         }
     }
 }
