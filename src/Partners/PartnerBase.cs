@@ -182,10 +182,12 @@ namespace GeniePlugin.Partners
         {
             Regex r = new Regex(@"\[TOTALRedirect=(.+?)\]");
             Match m = r.Match(Encoding.Default.GetString(byteResponse));
-            if (m.Success)
+            Uri page;
+            if (m.Success && Uri.TryCreate(m.Groups[1].Value, UriKind.Absolute, out page)
+                && (page.Scheme == Uri.UriSchemeHttp || page.Scheme == Uri.UriSchemeHttps))
             {
                 sessionString = m.Groups[1].Value.Split('?')[1];
-                Process.Start("explorer.exe", m.Groups[1].Value);
+                Process.Start("explorer.exe", page.AbsoluteUri);
                 return m.Groups[1].Value.Split(new string[] { "resto=" }, StringSplitOptions.None)[1];
             }
             else

@@ -67,11 +67,13 @@ namespace OBREVO.Tests
             Assert.True(File.Exists(Path.Combine(home, "called2")));
         }
 
-        [Fact]
-        public void HubAnswerWithoutRedirectIsInvalid()
+        [Theory]
+        [InlineData("<html>Server Error</html>")]
+        [InlineData("[TOTALRedirect=Source.xml?resto=1]")]
+        public void HubAnswerWithoutRedirectToAPageIsInvalid(string answer)
         {
             var partner = new ACIPartner(new CmdOpt());
-            var e = Assert.Throws<Exception>(() => partner.launchGenie(Encoding.Default.GetBytes("<html>Server Error</html>")));
+            var e = Assert.Throws<Exception>(() => partner.launchGenie(Encoding.Default.GetBytes(answer)));
             Assert.Contains("Invalid Response", e.Message);
         }
 
