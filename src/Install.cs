@@ -9,8 +9,9 @@ namespace GeniePlugin
             {
                 doFirstRunTotal();
             }
-            catch
+            catch (System.Exception e)
             {
+                Program.Log(e.ToString());
             }
         }
 
