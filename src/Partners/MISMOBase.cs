@@ -1,15 +1,8 @@
 using System;
 using System.Net;
 using System.IO;
-using System.Web;
 using System.Xml;
 using System.Text.RegularExpressions;
-using System.Web.Services.Description;
-using System.Windows.Forms;
-using System.Net.Security;
-using System.Web.Security;
-using System.Xml.Serialization;
-using System.Xml.Schema;
 using System.Diagnostics;
 namespace GeniePlugin.Partners
 {
