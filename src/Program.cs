@@ -89,7 +89,7 @@ namespace GeniePlugin
                                 if (Settings.Default.SoftwarePref == "NotSet")
                                 {
                                     var sel = new SoftwareSelection();
-                                    var r = sel.ShowDialog();
+                                    sel.ShowDialog();
                                     if (sel.listBoxControl1.SelectedItem != null && "" != (string)sel.listBoxControl1.SelectedItem)
                                     {
                                         Settings.Default.SoftwarePref = (string)sel.listBoxControl1.SelectedItem;

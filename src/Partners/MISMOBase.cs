@@ -16,11 +16,7 @@ namespace GeniePlugin.Partners
         {
             get
             {
-                
-                var tgt = MakeRetDir(Path.Combine(userAppGenieDocs , DateTime.Now.Year.ToString()));
-                
-                
-                return tgt;
+                return MakeRetDir(Path.Combine(userAppGenieDocs , DateTime.Now.Year.ToString()));
             }
         }
 
