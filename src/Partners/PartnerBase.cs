@@ -174,7 +174,7 @@ namespace GeniePlugin.Partners
         }
 
         /// <summary>
-        /// Launch Univeral Genie and return the token
+        /// Launch Universal Genie and return the token
         /// </summary>
         /// <param name="byteResponse"></param>
         /// <returns></returns>

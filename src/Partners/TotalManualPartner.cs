@@ -11,9 +11,9 @@ namespace GeniePlugin.Partners
             using (WebClient client = new WebClient())
             {
                 byte[] byteResponse = client.DownloadData("http://cloud.valuation-hub.example/upload.ashx?nofile=1");
-                string SessionID = launchGenie(byteResponse);
-                this.SessionID = SessionID;
-                return SessionID;
+                string sessionID = launchGenie(byteResponse);
+                this.SessionID = sessionID;
+                return sessionID;
             }
         }
 
